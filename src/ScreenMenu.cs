@@ -103,6 +103,9 @@ public class ScreenMenu : MonoBehaviour {
 
 	public void RestartOrientationCountDown()
 	{
+		bRestartOrientationCountDownEnabled = true;
+		fCurrentTimeToRestart = 3f;
+		bIsLockedCameraPosition = false;
 	}
 
 	void OnGUI()
