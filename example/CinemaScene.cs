@@ -59,6 +59,7 @@ public static class CinemaScene
         Make("PilotCrossShower", Spot(4, -3), null, "PilotCrossShowerTag", true, true);
         GameObject screenCrash = Make("ScreenCrash", new Vector3(0, 0, 30), null, null, true);
         screenCrash.AddComponent<Animation>();
+        screenCrash.active = false;
         GameObject screenType = Panel("ScreenType", -6, "CinemaMenu", "0screenType", "1screenType", "2screenType", "CloseScreenType");
         GameObject screenSize = Panel("ScreenSize", -9, "CinemaMenu", "0screenSize", "1screenSize", "2screenSize", "3screenSize", "CloseScreenSize");
         GameObject browserPanel = Panel("ScreenBrowser", -12, "Movie3DBrowserQuad", "CloseBrowser", "Left", "Right", "Movie0", "Movie1", "Movie2");
