@@ -11,9 +11,10 @@ public class FPSShower : MonoBehaviour {
 
 	void Update ()
 	{
-		if(Time.time - fSecondStartTime >= 1f)
+		float fElapsed = Time.time - fSecondStartTime;
+		if(fElapsed >= 1f)
 		{
-			iFPS = iFramesCount;
+			iFPS = (int)(iFramesCount / fElapsed + 0.5f);
 			iFramesCount = 0;
 			fSecondStartTime = Time.time;
 		}

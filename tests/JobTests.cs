@@ -280,6 +280,9 @@ public class JobTests
         Assert.InRange(p.Video.GetSeekPosition(), 5000, 5300);
         Assert.False(p.Obj("Movie1").renderer.enabled);
         Assert.False(p.Get<ScreenMenu>("CinemaMenu").IsMenuEnabled);
+        p.Do("wait 1");
+        Assert.Equal(new[] { p.Url("b.mp4"), p.Url("a.mp4") }, p.Saved("ScreenBrowserMoviesList"));
+        Assert.Equal("b.mp4", p.Texture("Movie0"));
     }
 
     [Fact]
