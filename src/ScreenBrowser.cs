@@ -18,7 +18,6 @@ public class ScreenBrowser : MonoBehaviour {
 	private Dictionary<string, Texture> thumbnails = new Dictionary<string, Texture>();
 	private int iCurrentPage = 0;
 	private GameObject shownFileNameItem = null;
-	private string strShownFileName = null;
 
 	void Awake ()
 	{
@@ -111,17 +110,14 @@ public class ScreenBrowser : MonoBehaviour {
 	public void ShowFileName(GameObject item)
 	{
 		shownFileNameItem = item;
-		strShownFileName = null;
-		if(item == null)
-			return;
-		string strPath = GetVideoPath(item);
-		strShownFileName = strPath.Substring(strPath.LastIndexOf('/') + 1);
 	}
 
 	void OnGUI()
 	{
-		if(strShownFileName == null || strShownFileName == string.Empty || !shownFileNameItem.renderer.enabled)
+		if(shownFileNameItem == null || !shownFileNameItem.renderer.enabled)
 			return;
-		GUI.Label(new Rect(Screen.width / 2f - 200, Screen.height * 0.1f, 400, 50), strShownFileName);
+		string strPath = GetVideoPath(shownFileNameItem);
+		if(strPath != string.Empty)
+			GUI.Label(new Rect(Screen.width / 2f - 200, Screen.height * 0.1f, 400, 50), strPath.Substring(strPath.LastIndexOf('/') + 1));
 	}
 }
