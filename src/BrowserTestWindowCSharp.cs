@@ -275,7 +275,14 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 			return false;
 		
 		strCurrentDir = strDirPath;
-		SearchDirForFiles(strDirPath);
+		// A folder that can't be read gives an empty listing, as a hidden one does.
+		try {
+			SearchDirForFiles(strDirPath);
+		}
+		catch(System.Exception e)
+		{
+			
+		}
 		
 		int iNumRows = DirPathsShort.Count + FilePathsShort.Count;
 		guiTouchScroll.SetNumRows(iNumRows + 1);
@@ -762,9 +769,9 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 			StreamReader sr = new StreamReader(Application.persistentDataPath + strTVScreenOptions);
 			int type = Convert.ToInt32(sr.ReadLine());
 			int size = Convert.ToInt32(sr.ReadLine());
-			SetScreenTypeSize(type,size);
-			
+			// Closed before SetScreenTypeSize, which writes this same file.
 			sr.Close();
+			SetScreenTypeSize(type,size);
 		}
 	}
 	
@@ -947,7 +954,9 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 				// The scroll position is remembered before entering a folder so the parent entry
 				// can restore it.
 				vBackButtonScrollPosition = guiTouchScroll.scrollPosition;
-				ShowDirContent(DirPaths[buttonRow.iObjectIndex]);
+				// A folder that is gone since the listing falls back to the roots, as in Awake.
+				if(!ShowDirContent(DirPaths[buttonRow.iObjectIndex]))
+					ShowDirContent(String.Empty);
 			}
 			else
 			if(buttonRow.isFileButton == true)
@@ -997,10 +1006,10 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 	{
 		// Drops the last path segment, for example "/storage/sdcard0" becomes "/storage", which
 		// ShowDirContent maps to the root list. A path whose only slash is the leading one, such
-		// as "/sdcard", goes straight to the roots.
-		if(strCurrentDir.LastIndexOf(slashCharacter) != -1)
+		// as "/sdcard", goes straight to the roots, as does "D:\", which has no forward slash.
+		if(strCurrentDir == "D:\\" || strCurrentDir.LastIndexOf(slashCharacter) != -1)
 		{
-			string newPath = strCurrentDir.Substring(0, strCurrentDir.LastIndexOf(slashCharacter));
+			string newPath = strCurrentDir.Substring(0, Math.Max(strCurrentDir.LastIndexOf(slashCharacter), 0));
 			// Keeps a slash when stripping leaves none at all.
 			if(newPath.IndexOf(slashCharacter) == -1)
 				newPath += slashCharacter;

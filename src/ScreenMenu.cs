@@ -226,8 +226,13 @@ public class ScreenMenu : MonoBehaviour {
 				vLastHitPoint = hit.point;
 			}
 
-			// Each dwell timer resets as soon as the gaze leaves its own tag, so a selection needs
-			// continuous gaze on that tag.
+			// Each dwell timer resets as soon as the gaze leaves its own item, so a selection needs
+			// continuous gaze on that item.
+			if(hit.collider != lastHitCollider)
+			{
+				fCurrentLoad3DBrowserTime = fCurrentLighTime = CurrentTimeApprove = CurrentTimeApprovePilot = fCurrentTimeToRewind = 0f;
+				lastHitCollider = hit.collider;
+			}
 			if(hit.collider.tag != "Movie3DBrowserQuad")
 				fCurrentLoad3DBrowserTime = 0f;
 
@@ -625,6 +630,7 @@ public class ScreenMenu : MonoBehaviour {
 			CurrentTimeApprove = 0f;
 			fCurrentTimeToRewind =0f;
 			bActionEnabled = true;
+			lastHitCollider = null;
 
 		}
 
@@ -657,6 +663,7 @@ public class ScreenMenu : MonoBehaviour {
 	public Texture2D choosedLighLevel;
 
 	Vector3 vLastHitPoint = Vector3.zero;
+	Collider lastHitCollider = null;
 
 	public void SetLightLevel(int iLevel)
 	{

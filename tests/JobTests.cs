@@ -54,6 +54,18 @@ public class JobTests
         Assert.InRange(released, 249, 251);
         p.Do("wait 0.2");
         Assert.True(list.scrollPosition.y > released, "inertia after release");
+
+        // A folder that can't be read lists empty; one gone since the listing leads to the roots.
+        Directory.CreateSymbolicLink(Path.Combine(sub, "locked"), "/proc/1/map_files");
+        p.Start().Tap("chooseMovieTexture");
+        p.Tap("locked");
+        Assert.Equal(new[] { "..\\" }, GUI.calls.Where(c => c.kind == "button" && c.text != "backButtonTexture").Select(c => c.text));
+        p.Tap("..\\");
+        p.Tap("..\\");
+        Directory.Delete(sub, true);
+        p.Tap("sub");
+        Assert.False(p.Drawn("sub") || p.Drawn("a.mp4"));
+        Assert.True(p.Drawn("..\\"));
     }
 
     [Fact]
@@ -231,7 +243,10 @@ public class JobTests
         int ahead = p.Video.GetSeekPosition();
         p.Gaze("backward", 1.5);
         Assert.True(p.Video.GetSeekPosition() < ahead - 10000);
-        p.Gaze("exit");
+        p.Gaze("pause", 1.9);
+        p.Do("look exit", "wait 1");
+        Assert.True(p.Get<ScreenMenu>("CinemaMenu").IsMenuEnabled);
+        p.Do("wait 1.1");
         Assert.False(p.Get<ScreenMenu>("CinemaMenu").IsMenuEnabled);
         Assert.False(p.Obj("ScreenCrash").active);
     }
@@ -272,7 +287,9 @@ public class JobTests
         Assert.False(p.Obj("Movie1").renderer.enabled || p.Obj("Movie1").collider.enabled);
         p.OpenMenu();
         p.Gaze("Folder");
-        p.Gaze("Movie1", 1);
+        p.Gaze("Movie0", 1.9);
+        p.Do("look Movie1", "wait 1");
+        Assert.True(string.IsNullOrEmpty(p.Video.m_strFileName));
         Assert.True(p.Drawn("b.mp4"));
         p.Do("wait 1.3");
         Assert.Equal(p.Url("b.mp4"), p.Video.m_strFileName);

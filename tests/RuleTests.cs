@@ -124,7 +124,7 @@ public class RuleTests
         p.Gaze("Movie0", 0.5);
         Assert.True(p.Drawn("d.mp4"));
         Assert.Equal("emptyItemTexture", p.Texture("Movie1"));
-        p.Do("look Movie1", "wait 2");
+        p.Do("look Movie1", "wait 2.2");
         Assert.Equal("", p.Video.m_strFileName);
         Assert.False(p.Obj("Movie0").renderer.enabled);
     }
