@@ -67,9 +67,9 @@ public class ScreenBrowser : MonoBehaviour {
 		for(int i = 0; i < movieItems.Length; i++)
 		{
 			Texture tex = null;
-			int iMovie = iCurrentPage * movieItems.Length + i;
-			if(iMovie < moviePaths.Count)
-				thumbnails.TryGetValue(moviePaths[iMovie], out tex);
+			string strPath = GetVideoPath(movieItems[i]);
+			if(strPath != string.Empty)
+				thumbnails.TryGetValue(strPath, out tex);
 			movieItems[i].renderer.material.mainTexture = tex ? tex : emptyItemTexture;
 		}
 	}
