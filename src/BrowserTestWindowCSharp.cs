@@ -192,9 +192,9 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 			return;
 		
 		DirectoryInfo dirInfoZwykly = new DirectoryInfo(strDirToSearch);
-		// Hidden (2) and System (4) folders give an empty listing, except the "D:\" root.
-		if((int)(dirInfoZwykly.Attributes & FileAttributes.Hidden) == 2
-			|| (int)(dirInfoZwykly.Attributes & FileAttributes.System) == 4)
+		// Hidden and System folders give an empty listing, except the "D:\" root.
+		if((dirInfoZwykly.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden
+			|| (dirInfoZwykly.Attributes & FileAttributes.System) == FileAttributes.System)
 		{
 			if(strDirToSearch != "D:\\")
 				return;
