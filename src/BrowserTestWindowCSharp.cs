@@ -400,8 +400,6 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		if(eCurrentScreen == EMenuScreenType.MAIN_MENU)
 		{
 			Vector2 buttonSizeScreenRes = new Vector2(Screen.width * 0.1432f, Screen.height * 0.2574f);
-			Vector2 buttonSizeImg = new Vector2(Screen.width * 0.1901f, Screen.height * 0.39f);
-			Vector2 offset = new Vector2(0.0156f * Screen.width, 0);
 			
 			defaultButtonStyle.normal.background = chooseMovieTexture;
 			if(GUI.Button(new Rect(0.765f * Screen.width, 0.147f * Screen.height, buttonSizeScreenRes.x, buttonSizeScreenRes.y), string.Empty, defaultButtonStyle))
@@ -424,12 +422,6 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		}
 		else if(eCurrentScreen == EMenuScreenType.CHOOSE_MOVIE)
 		{
-			
-			
-			
-			Vector2 buttonSizeScreenRes = new Vector2(Screen.width * 1f, Screen.height * 1f);
-			Vector2 buttonSizeImg = new Vector2(0, Screen.height * 1f);
-			
 			defaultButtonStyle.normal.background = backButtonTexture;
 			if(GUI.Button(new Rect(0.065f * Screen.width, 0.69f * Screen.height , Screen.width * 0.1593750f, Screen.height * 0.28333333f), string.Empty, defaultButtonStyle))
 			{	
@@ -937,7 +929,6 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		if(guiTouchScroll.bEnabledScroll == false)
 			return ;
 		
-		guiTouchScroll.GetLastClickedRow();
 		GUITouchScroll.ButtonRow buttonRow = guiTouchScroll.GetLastClickedRow();
 		
 		if(buttonRow != null)

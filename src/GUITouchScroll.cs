@@ -166,9 +166,7 @@ public class GUITouchScroll : MonoBehaviour
 
     public ButtonRow GetLastClickedRow()
     {
-        ButtonRow ret = lastClickedRow;
-
-        return ret;
+        return lastClickedRow;
     }
 
     public void ResetLastClicked()
@@ -259,8 +257,6 @@ public class GUITouchScroll : MonoBehaviour
 
         Rect listRect = new Rect(listMargin.x + windowRect.x, listMargin.y + windowRect.y, listSize.x, listSize.y);
 
-        bool inside = listRect.Contains(pos);
-
-        return inside;
+        return listRect.Contains(pos);
     }
 }

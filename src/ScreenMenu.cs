@@ -119,9 +119,7 @@ public class ScreenMenu : MonoBehaviour {
 			}
 			else
 			{
-				var pixelRect = sbsLeftCamera.pixelRect;
 				GUI.Label(new Rect(Screen.width/7f,Screen.height/2f-120, 50,50), "You have "+((int)fCurrentTimeToRestart+1).ToString()+" seconds\nto set your head in a \ncomfortable position.", counterGUIStyle);
-				pixelRect = sbsRightCamera.pixelRect;
 				GUI.Label(new Rect(Screen.width/2f+Screen.width/7f,Screen.height/2f-120, 50,50), "You have "+((int)fCurrentTimeToRestart+1).ToString()+" seconds\nto set your head in a \ncomfortable position." , counterGUIStyle);
 			}
 		}
@@ -164,8 +162,7 @@ public class ScreenMenu : MonoBehaviour {
 
 		RunRestartOrientationCounter();
 
-		Vector3 v3Temp = Camera.main.transform.position - transform.position;
-		float fCurrDistance =  v3Temp.magnitude;
+		float fCurrDistance = (Camera.main.transform.position - transform.position).magnitude;
 		//Scales the panel size according to its distance from the camera
 		if(fLastDistanceToScreen != fCurrDistance )
 		{
