@@ -75,8 +75,8 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 	
 	private string strCallibrationDataFileName = "/CallibrationDataNew_ReleaseCandidate11_8";
 	private string strMovieResumeFileName = "/MovieResumeDataFile";
-	private string strLastChoosenDir = "/LastChoosenDirectory2_update123";
-	private string strCinemaOptionsDir = "/cinemaOptions_2";
+	private string strLastChoosenDirFileName = "/LastChoosenDirectory2_update123";
+	private string strCinemaOptionsFileName = "/cinemaOptions_2";
 	private string strTVScreenOptions = "/tvScreenOptions_2";
 	private char slashCharacter = '/';
 	private string strCurrentDir = String.Empty;
@@ -248,10 +248,10 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 				continue;
 			
 			int lastSlashIndex = file.LastIndexOf(slashCharacter);
-			string filePath = file.Substring(lastSlashIndex + 1, file.Length - lastSlashIndex - 1);
+			string shortFile = file.Substring(lastSlashIndex + 1, file.Length - lastSlashIndex - 1);
 			
 			FilePaths.Add(file);
-			FilePathsShort.Add(filePath);
+			FilePathsShort.Add(shortFile);
 		}
 	}
 	
@@ -286,18 +286,18 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		
 		int iNumRows = DirPathsShort.Count + FilePathsShort.Count;
 		guiTouchScroll.SetNumRows(iNumRows + 1);
-		int rawIndex = 0;
+		int rowIndex = 0;
 		
 		
 		// Row 0 is the parent entry. Update recognises it by its name, not by the 9999 index.
-		guiTouchScroll.SetRow(rawIndex, 9999, "..\\", false);
-		++rawIndex;
+		guiTouchScroll.SetRow(rowIndex, 9999, "..\\", false);
+		++rowIndex;
 		
 		int iObjIndex = 0;
 		foreach(var dir in DirPathsShort)
 		{
-			guiTouchScroll.SetRow(rawIndex, iObjIndex, dir, false);
-			++rawIndex;
+			guiTouchScroll.SetRow(rowIndex, iObjIndex, dir, false);
+			++rowIndex;
 			++iObjIndex;
 		}
 		
@@ -306,14 +306,14 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		iObjIndex = 0;
 		foreach(var file in FilePathsShort)
 		{
-			guiTouchScroll.SetRow(rawIndex, iObjIndex, file, true);
-			++rawIndex;
+			guiTouchScroll.SetRow(rowIndex, iObjIndex, file, true);
+			++rowIndex;
 			++iObjIndex;
 		}
 		
 		// Every successful listing, including the root list (saved as an empty line), becomes the
 		// folder restored in Awake.
-		StreamWriter sw = new StreamWriter(Application.persistentDataPath + strLastChoosenDir);
+		StreamWriter sw = new StreamWriter(Application.persistentDataPath + strLastChoosenDirFileName);
 		sw.WriteLine(strDirPath);
 		sw.Close();
 		return true;
@@ -369,7 +369,7 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 	
 	private void SaveToFileCinemaOptions()
 	{
-		StreamWriter sw = new StreamWriter(Application.persistentDataPath + strCinemaOptionsDir);
+		StreamWriter sw = new StreamWriter(Application.persistentDataPath + strCinemaOptionsFileName);
 		sw.WriteLine(iCamer3DEffectIndex);
 		sw.WriteLine(iSoundVolumeIndex);
 		sw.WriteLine(iLightIntensityIndex);
@@ -684,9 +684,9 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{	
-		if(File.Exists(Application.persistentDataPath + strLastChoosenDir))
+		if(File.Exists(Application.persistentDataPath + strLastChoosenDirFileName))
 		{
-			StreamReader sr = new StreamReader(Application.persistentDataPath + strLastChoosenDir);
+			StreamReader sr = new StreamReader(Application.persistentDataPath + strLastChoosenDirFileName);
 			if(sr != null)
 			{
 				String strLine = sr.ReadLine();
@@ -703,9 +703,9 @@ public class BrowserTestWindowCSharp : MonoBehaviour {
 		
 		// The three lines are read in the order SaveToFileCinemaOptions writes them: 3D effect,
 		// volume, light.
-		if(File.Exists(Application.persistentDataPath + strCinemaOptionsDir))
+		if(File.Exists(Application.persistentDataPath + strCinemaOptionsFileName))
 		{
-			StreamReader sr = new StreamReader(Application.persistentDataPath + strCinemaOptionsDir);
+			StreamReader sr = new StreamReader(Application.persistentDataPath + strCinemaOptionsFileName);
 			if(sr != null)
 			{
 				int i3DEffectIndex = Convert.ToInt32(sr.ReadLine());

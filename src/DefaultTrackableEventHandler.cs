@@ -24,7 +24,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
 	public Renderer [] rendererActivateArray;
 
     private bool        bWasCrashedScreenVisible = false;
-    private bool bInit = false; // first init
+    private bool bLossRecorded = false;
 
     public DefaultTrackableEventHandler()
     {
@@ -93,10 +93,10 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
         // reset if the screen was reserved for crashed
         if (objectActivate4 != null)
         {
-            // Follows the menu's crash flag. Clearing bInit lets the next loss record this
+            // Follows the menu's crash flag. Clearing bLossRecorded lets the next loss record this
             // object's visibility again.
             objectActivate4.active = screenMenu.bIsScreenCrashActive;
-            bInit = false;
+            bLossRecorded = false;
         }
 
 		// show icon for settings size screen
@@ -129,11 +129,11 @@ public class DefaultTrackableEventHandler : MonoBehaviour,
             objectActivate3.active = false;
 
         // Visibility is recorded and the object hidden only on the first loss after a find.
-        if (objectActivate4 != null && bInit == false)
+        if (objectActivate4 != null && bLossRecorded == false)
         {
             bWasCrashedScreenVisible = objectActivate4.active;
             objectActivate4.active = false;
-            bInit = true;
+            bLossRecorded = true;
         }
 
 		// hide icon for settings size screen

@@ -238,12 +238,12 @@ public class GUITouchScroll : MonoBehaviour
     {
         // Touch origin is bottom left and GUI origin is top left, hence the flip. With height
         // 1080, touch y 500, scroll 200, margins 0 and 135 px rows: 780 / 135 gives row 5.
-        float x = (Screen.height - touchPos.y);
-        x += scrollPosition.y;
-        x -= windowMargin.y;
-        x -= listMargin.y;
+        float y = (Screen.height - touchPos.y);
+        y += scrollPosition.y;
+        y -= windowMargin.y;
+        y -= listMargin.y;
 
-        int index = (int)(x / rowSize.y);
+        int index = (int)(y / rowSize.y);
 
         index = Mathf.Min(index, numRows);
 

@@ -170,8 +170,8 @@ public class ScreenMenu : MonoBehaviour {
 			// The panel scales linearly with distance so it keeps the same apparent size. If it
 			// started 10 units away and is now 15, every axis is scaled by 1.5. A zero start
 			// distance would divide by zero and give infinite scale.
-			float fDiff = fCurrDistance / fOrginDistanceToScreen;
-			transform.localScale = vOrginScale * fDiff ;
+			float fScale = fCurrDistance / fOrginDistanceToScreen;
+			transform.localScale = vOrginScale * fScale ;
 		}
 
 		Vector3 forward = rayCastOrgin.transform.forward;
