@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that those features rest on.</summary>
 public class RuleTests
 {
     static string[] Rows()

@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job, through the host's scene and its commands.</summary>
-public class JobTests
+/// <summary>One test for each thing the app does, through the host's scene and its commands.</summary>
+public class FeatureTests
 {
     [Fact]
     public void StartUpPlaysTheIntroThenShowsTheMainMenuAndReadsTheSavedChoices()
